@@ -38,7 +38,6 @@ public class Car_tracker : MonoBehaviour
         accelX = -accel * cosY;
         accelZ = -accel * sinY;
 
-        speedX += accelX;
          // Drag is beta times speed squared, and its sign flips so it always opposes motion; at
          // speedX 0.2 and beta 0.5 it removes 0.02.
          if(speedX >= 0)
