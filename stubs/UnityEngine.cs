@@ -176,7 +176,10 @@ public static class PlayerPrefs
         File.WriteAllLines(file, prefs.Select(p => p.Key + "=" + p.Value));
     }
 
-    public static void DeleteAll() => File.Delete(file);
+    public static void DeleteAll()
+    {
+        if (File.Exists(file)) File.Delete(file);
+    }
 }
 
 public enum RuntimePlatform { Android }
