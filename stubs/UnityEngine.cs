@@ -80,7 +80,7 @@ public class MonoBehaviour : Component
 public static class Engine
 {
     public const float fixedDeltaTime = 0.02f;
-    public static float time;
+    static float time;
     static readonly List<(IEnumerator routine, float at)> coroutines = new();
 
     public static void Frame()
