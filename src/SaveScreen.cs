@@ -20,6 +20,7 @@ public class SaveScreen : MonoBehaviour
         DateTime date = DateTime.Now;
         string j = "AR_SCREEN_" + date.Month.ToString() + "-" + date.Day.ToString() + "-" + date.Hour.ToString() + "-" + date.Minute.ToString() + "-" + date.Second.ToString();
         SaveToGallery(img, "/storage/emulated/0/DCIM/Camera/", j);
+        Destroy(img);
     }
 
     /**
