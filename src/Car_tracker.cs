@@ -55,8 +55,7 @@ public class Car_tracker : MonoBehaviour
              speedZ += accelZ + beta * speedZ * speedZ;
          }
         // The zero vertical component overwrites the body's vertical velocity every step.
-        Vector3 velosity = new Vector3(speedX, 0, speedZ);
-        rb.velocity = velosity;
+        rb.velocity = new Vector3(speedX, 0, speedZ);
         speed = Mathf.Sqrt(speedX * speedX + speedZ * speedZ);
     }
 }
