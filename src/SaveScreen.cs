@@ -18,8 +18,8 @@ public class SaveScreen : MonoBehaviour
         img.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         img.Apply();
         DateTime date = DateTime.Now;
-        string j = "AR_SCREEN_" + date.Month.ToString() + "-" + date.Day.ToString() + "-" + date.Hour.ToString() + "-" + date.Minute.ToString() + "-" + date.Second.ToString();
-        SaveToGallery(img, "/storage/emulated/0/DCIM/Camera/", j);
+        string fileName = "AR_SCREEN_" + date.Month.ToString() + "-" + date.Day.ToString() + "-" + date.Hour.ToString() + "-" + date.Minute.ToString() + "-" + date.Second.ToString();
+        SaveToGallery(img, "/storage/emulated/0/DCIM/Camera/", fileName);
         Destroy(img);
     }
 
